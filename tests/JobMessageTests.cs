@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using CYRIVO.Runtime.Logging;
 using Xunit;
 
 namespace CYRIVO.Runtime.Logging.Tests {
