@@ -95,7 +95,7 @@ namespace CYRIVO.Runtime.Logging {
 					
 					// Any number outside None..LevelFour (0-4) resets to LevelFour, e.g. "7"
 					// becomes LevelFour.
-					if ((int)logLevel > (int)MessageLoggingLevel.LevelFour || logLevel < MessageLoggingLevel.None) {
+					if (logLevel > MessageLoggingLevel.LevelFour || logLevel < MessageLoggingLevel.None) {
 						logLevel = MessageLoggingLevel.LevelFour;
 					}
 				}
