@@ -42,13 +42,9 @@ namespace CYRIVO.Runtime.Logging {
 							IJobLogger loggerObj = Activator.CreateInstance(loggerType) as IJobLogger;
 							if (loggerObj != null) {
 								loggerList.Add(loggerObj);
-							} else
-								string.Format("LOGGER OBJECT ACTIVATION FAILURE ({0}=\"{1}\"): ", name, loggers[name]);
-						} else
-							string.Format("LOGGER TYPE LOADING FAILURE ({0}=\"{1}\"): ", name, loggers[name]);
-					} catch (Exception) {
-						string.Format("LOGGER ACTIVATION FAILURE ({0}): ", name);
-					}
+							}
+						}
+					} catch (Exception) {}
 				}
 
 				// With zero usable loggers the result is a NullJobLogger, so Get() never returns
